@@ -171,16 +171,17 @@ namespace UnityEngine
 				Bounds box = collider.bounds;
 				if (box.Contains(origin))
 					continue;
+				Vector3 min = box.min, max = box.max;
 				float near = 0, far = distance;
 				for (int i = 0; i < 3; i++)
 				{
 					if (direction[i] == 0)
 					{
-						if (origin[i] < box.min[i] || origin[i] > box.max[i])
+						if (origin[i] < min[i] || origin[i] > max[i])
 							far = -1;
 						continue;
 					}
-					float t1 = (box.min[i] - origin[i]) / direction[i], t2 = (box.max[i] - origin[i]) / direction[i];
+					float t1 = (min[i] - origin[i]) / direction[i], t2 = (max[i] - origin[i]) / direction[i];
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}

@@ -76,7 +76,6 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine)
 		{
-			Engine.routines[routine] = 0;
 			Engine.Resume(routine);
 		}
 	}
