@@ -50,6 +50,8 @@ public void DisconnectTrailer()
 {
  gameObject.transform.parent = null;
  rigidbody.isKinematic = false;
+ connect = false;
+ timer = 0;
 }
 
 	
@@ -70,8 +72,8 @@ public void DisconnectTrailer()
 			transform.position = hookPos;
 			connect = false;
 			timer  = 0;
-			// Parenting only happens after the lerp ends, so a disconnect in the middle of a lerp
-			// leaves the lerp still running.
+			// Parenting only happens after the lerp ends; a disconnect in the middle of a lerp
+			// stops it.
 			gameObject.transform.parent = hookObj.transform;
 			}
 			

@@ -108,6 +108,9 @@ public class GameTests
 		Do("hook");
 		Assert.Null(guide.parent);
 		Assert.False(Game.connected);
+		// Unhitched while still being pulled in: the guide stays free.
+		Play(1, "play", "hook", "wait 0.1", "hook", "wait 1");
+		Assert.Null(GameObject.Find("guide").transform.parent);
 	}
 
 	[Fact]
