@@ -25,7 +25,7 @@ public class CarParkingSpot : MonoBehaviour {
 		float speed = 0;
 		
 		//check if car exists
-		GameObject target = GameObject.FindGameObjectWithTag("car") as GameObject;
+		GameObject target = GameObject.FindGameObjectWithTag("car");
 		if (target)
 		{
 			thisCollider = gameObject.collider.bounds;  //get the collider bounds of the place where the car has to park

@@ -31,7 +31,7 @@ public void Update ()
 	int count=0;
 	Bounds thisCollider = new Bounds();
 	float speed = 0;
-	GameObject target = GameObject.FindGameObjectWithTag("car") as GameObject;
+	GameObject target = GameObject.FindGameObjectWithTag("car");
 	if (target)
 	{
 		thisCollider = gameObject.collider.bounds;
@@ -61,7 +61,7 @@ public void Update ()
 	int count=0;
 	Bounds thisCollider = new Bounds();
 	float speed = 0;
-	GameObject target = GameObject.FindGameObjectWithTag("trailer") as GameObject;
+	GameObject target = GameObject.FindGameObjectWithTag("trailer");
 	if (target)
 	{
 		thisCollider = gameObject.collider.bounds;

@@ -41,7 +41,7 @@ public class Guide : MonoBehaviour {
 	{
 		rigidbody.isKinematic = true;
 		cPos = transform.position;
-		hookObj = GameObject.FindGameObjectWithTag("hook") as GameObject;
+		hookObj = GameObject.FindGameObjectWithTag("hook");
 		hookPos = hookObj.transform.position;
 		connect = true;	
 	}

@@ -51,7 +51,7 @@ public class game : MonoBehaviour
 	}
 	public void Start()
 	{
-		GameObject trailer = GameObject.FindGameObjectWithTag("trailer") as GameObject;
+		GameObject trailer = GameObject.FindGameObjectWithTag("trailer");
 		if(trailer)
 		isTrailer = true;
 	}
@@ -183,8 +183,8 @@ public class game : MonoBehaviour
 	{
 		int totalLevels;
 		int loadedlevel;
-		totalLevels = (int) Application.levelCount; 
-		loadedlevel = (int)Application.loadedLevel;
+		totalLevels = Application.levelCount; 
+		loadedlevel = Application.loadedLevel;
 		totalLevels -= 1;
 	
 		// After the last scene, play wraps back to scene 0.

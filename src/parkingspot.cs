@@ -25,7 +25,7 @@ public class parkingspot : MonoBehaviour {
 		float speed = 0;
 		
 		//check if trailer exists
-		GameObject target = GameObject.FindGameObjectWithTag("trailer") as GameObject;
+		GameObject target = GameObject.FindGameObjectWithTag("trailer");
 		// With no trailer in the scene the flag is never written and keeps its last value.
 		if (target)
 		{
