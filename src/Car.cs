@@ -119,8 +119,7 @@ public class Car:MonoBehaviour
 		{
 		GameObject guide = GameObject.FindGameObjectWithTag("guide");	
 		GameObject hook = GameObject.FindGameObjectWithTag("hook");
-		float dist = 0;
-		dist =Vector3.Distance(guide.transform.position,hook.transform.position);	
+		float dist = Vector3.Distance(guide.transform.position,hook.transform.position);	
 		if(dist<0.3f)			
 		{
 			// A kinematic guide means the trailer is already attached, so a second press detaches
@@ -139,8 +138,7 @@ public class Car:MonoBehaviour
 	}	
 	public void OnCollisionEnter(Collision col)
 	{
-		string tag = null;
-		tag = col.gameObject.tag;
+		string tag = col.gameObject.tag;
 		switch(tag)
 		{
 			case "cone":

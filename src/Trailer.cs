@@ -13,8 +13,7 @@ public class Trailer : MonoBehaviour
 	}
 	public void OnCollisionEnter(Collision col)
 	{
-		string tag = null;
-		tag = col.gameObject.tag;
+		string tag = col.gameObject.tag;
 		switch(tag)
 		{
 			case "cone":

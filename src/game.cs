@@ -181,10 +181,8 @@ public class game : MonoBehaviour
 	//when level is cleared	
 	public void LoadNewLevel()
 	{
-		int totalLevels;
-		int loadedlevel;
-		totalLevels = Application.levelCount; 
-		loadedlevel = Application.loadedLevel;
+		int totalLevels = Application.levelCount;
+		int loadedlevel = Application.loadedLevel;
 		totalLevels -= 1;
 	
 		// After the last scene, play wraps back to scene 0.
